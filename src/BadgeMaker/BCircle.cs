@@ -58,7 +58,6 @@ namespace BadgeMaker
                 using (Graphics g = Graphics.FromImage(bp))
                 {
                     g.FillRectangle(Brushes.White, 0, 0, this.Width - 1,   this.Height - 1);
-                    bp = new Bitmap(this.Width - 1, this.Height - 1, g);
                 }
                 brush = new TextureBrush((Image)bp);
             }

@@ -200,8 +200,7 @@ namespace FormSerialisation
                     ro2 = colorconverter2.ConvertFromString(fontName);
                     t2.ForeColor = (Color)ro2;
                     break;
-                // Circles are not added to the list, and their saved colors are not restored. They
-                // keep the constructor's PaleGreen.
+                // Circles are not added to the list.
                 case ("BadgeMaker.BCircle"):
                     BCircle t3 = new BCircle();
                     t3.Left = Convert.ToInt32(n.Attributes[("X")].Value);
@@ -214,6 +213,15 @@ namespace FormSerialisation
                     ControlMoverOrResizer.Init(t3);
                     ControlMoverOrResizer.WorkType = ControlMoverOrResizer.MoveOrResize.MoveAndResize;
                     t3.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Bottom | AnchorStyles.Top;
+
+                    ColorConverter colorconverter3 = new ColorConverter();
+                    fontName = n.Attributes[("BC")].Value;
+                    object ro3 = colorconverter3.ConvertFromString(fontName);
+                    t3.BackColor = (Color)ro3;
+
+                    fontName = n.Attributes[("FC")].Value;
+                    ro3 = colorconverter3.ConvertFromString(fontName);
+                    t3.ForeColor = (Color)ro3;
                     break;
                 case ("BadgeMaker.BPictureBox"):
                     BPictureBox t4 = new BPictureBox(frm);
