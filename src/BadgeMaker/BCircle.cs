@@ -42,29 +42,32 @@ namespace BadgeMaker
             {
                 // When Image is null this constructor throws, and the catch supplies the white
                 // fill.
-                Bitmap bm = new Bitmap(this.Image);
+                using (Bitmap image = new Bitmap(this.Image))
                 // Size is one pixel smaller than the control so the outlined ellipse fits. For
                 // example, 100x100 gives a 99x99 ellipse at 0,0.
-                bm = new Bitmap(bm, new Size(this.Width - 1, this.Height -1));
-                   
-
-                brush = new TextureBrush((Image)bm);
+                using (Bitmap bm = new Bitmap(image, new Size(this.Width - 1, this.Height -1)))
+                {
+                    brush = new TextureBrush((Image)bm);
+                }
             }
             catch
             {
                 // A control 1 pixel wide or high gives a zero-sized bitmap here, which throws
                 // outside the try.
-                Bitmap bp = new Bitmap(this.Width - 1, this.Height - 1, PixelFormat.Format24bppRgb);
-                using (Graphics g = Graphics.FromImage(bp))
+                using (Bitmap bp = new Bitmap(this.Width - 1, this.Height - 1, PixelFormat.Format24bppRgb))
                 {
-                    g.FillRectangle(Brushes.White, 0, 0, this.Width - 1,   this.Height - 1);
+                    using (Graphics g = Graphics.FromImage(bp))
+                    {
+                        g.FillRectangle(Brushes.White, 0, 0, this.Width - 1,   this.Height - 1);
+                    }
+                    brush = new TextureBrush((Image)bp);
                 }
-                brush = new TextureBrush((Image)bp);
             }
 
             // Anti-aliasing smooths the curved edge and outline.
             e.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
+            using (brush)
             using (GraphicsPath gp = new GraphicsPath())
             {
                 gp.AddEllipse(0, 0, this.Width -1, this.Height -1);
