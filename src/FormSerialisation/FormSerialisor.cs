@@ -67,7 +67,7 @@ namespace FormSerialisation
                 colorName = myColorconvert.ConvertToString(v.BackColor);
                 xmlSerialisedForm.WriteAttributeString("BC", colorName);
 
-                //additional propertieS.
+                //additional properties.
 
                 if (v.GetType().ToString() == "BadgeMaker.BTextBox")
                 {
@@ -75,8 +75,7 @@ namespace FormSerialisation
                     // The font is stored as a single FontConverter string holding family, size and
                     // style.
                     converter = new FontConverter();
-                    colorName = converter.ConvertToString(((TextBox)v).Font);
-                    xmlSerialisedForm.WriteAttributeString("Font", colorName);
+                    xmlSerialisedForm.WriteAttributeString("Font", converter.ConvertToString(((TextBox)v).Font));
                 }
 
                  //close the control element
@@ -161,15 +160,8 @@ namespace FormSerialisation
                     currentCtrl.Controls.Add(t1);
 
                     ColorConverter colorconverter1 = new ColorConverter();
-                    fontName = n.Attributes[("BC")].Value;
-                    // The file stores BC and FC under these names, but they hold colors, not font
-                    // names.
-                    object ro = colorconverter1.ConvertFromString(fontName);
-                    t1.BackColor = (Color)ro;
-
-                    fontName = n.Attributes[("FC")].Value;
-                    ro = colorconverter1.ConvertFromString(fontName);
-                    t1.ForeColor = (Color)ro;
+                    t1.BackColor = (Color)colorconverter1.ConvertFromString(n.Attributes[("BC")].Value);
+                    t1.ForeColor = (Color)colorconverter1.ConvertFromString(n.Attributes[("FC")].Value);
 
                     break;
 
@@ -192,13 +184,8 @@ namespace FormSerialisation
 
 
                     ColorConverter colorconverter2 = new ColorConverter();
-                    fontName = n.Attributes[("BC")].Value;
-                    object ro2 = colorconverter2.ConvertFromString(fontName);
-                    t2.BackColor = (Color)ro2;
-
-                    fontName = n.Attributes[("FC")].Value;
-                    ro2 = colorconverter2.ConvertFromString(fontName);
-                    t2.ForeColor = (Color)ro2;
+                    t2.BackColor = (Color)colorconverter2.ConvertFromString(n.Attributes[("BC")].Value);
+                    t2.ForeColor = (Color)colorconverter2.ConvertFromString(n.Attributes[("FC")].Value);
                     break;
                 // Circles are not added to the list.
                 case ("BadgeMaker.BCircle"):
@@ -215,13 +202,8 @@ namespace FormSerialisation
                     t3.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Bottom | AnchorStyles.Top;
 
                     ColorConverter colorconverter3 = new ColorConverter();
-                    fontName = n.Attributes[("BC")].Value;
-                    object ro3 = colorconverter3.ConvertFromString(fontName);
-                    t3.BackColor = (Color)ro3;
-
-                    fontName = n.Attributes[("FC")].Value;
-                    ro3 = colorconverter3.ConvertFromString(fontName);
-                    t3.ForeColor = (Color)ro3;
+                    t3.BackColor = (Color)colorconverter3.ConvertFromString(n.Attributes[("BC")].Value);
+                    t3.ForeColor = (Color)colorconverter3.ConvertFromString(n.Attributes[("FC")].Value);
                     break;
                 case ("BadgeMaker.BPictureBox"):
                     BPictureBox t4 = new BPictureBox(frm);
@@ -239,13 +221,8 @@ namespace FormSerialisation
                     t4.Anchor = AnchorStyles.Right | AnchorStyles.Left | AnchorStyles.Bottom | AnchorStyles.Top;
 
                     ColorConverter colorconverter4 = new ColorConverter();
-                    fontName = n.Attributes[("BC")].Value;
-                    object ro4 = colorconverter4.ConvertFromString(fontName);
-                    t4.BackColor = (Color)ro4;
-
-                    fontName = n.Attributes[("FC")].Value;
-                    ro4 = colorconverter4.ConvertFromString(fontName);
-                    t4.ForeColor = (Color)ro4;
+                    t4.BackColor = (Color)colorconverter4.ConvertFromString(n.Attributes[("BC")].Value);
+                    t4.ForeColor = (Color)colorconverter4.ConvertFromString(n.Attributes[("FC")].Value);
                     break;
 
                 case "BadgeMaker.Canvas":
@@ -259,13 +236,8 @@ namespace FormSerialisation
                     currentCtrl.Name = controlName;
 
                     ColorConverter colorconverter5 = new ColorConverter();
-                    fontName = n.Attributes[("BC")].Value;
-                    object ro5 = colorconverter5.ConvertFromString(fontName);
-                    currentCtrl.BackColor = (Color)ro5;
-
-                    fontName = n.Attributes[("FC")].Value;
-                    ro5 = colorconverter5.ConvertFromString(fontName);
-                    currentCtrl.ForeColor = (Color)ro5;
+                    currentCtrl.BackColor = (Color)colorconverter5.ConvertFromString(n.Attributes[("BC")].Value);
+                    currentCtrl.ForeColor = (Color)colorconverter5.ConvertFromString(n.Attributes[("FC")].Value);
                     break;
             }
         }
