@@ -47,7 +47,7 @@ namespace BadgeMaker
                 // example, 100x100 gives a 99x99 ellipse at 0,0.
                 using (Bitmap bm = new Bitmap(image, new Size(this.Width - 1, this.Height -1)))
                 {
-                    brush = new TextureBrush((Image)bm);
+                    brush = new TextureBrush(bm);
                 }
             }
             catch
@@ -60,7 +60,7 @@ namespace BadgeMaker
                     {
                         g.FillRectangle(Brushes.White, 0, 0, this.Width - 1,   this.Height - 1);
                     }
-                    brush = new TextureBrush((Image)bp);
+                    brush = new TextureBrush(bp);
                 }
             }
 
