@@ -45,14 +45,14 @@ namespace BadgeMaker
         }
 
         /// <summary>
-        /// Makes x the only active control. Passing null leaves none active.
+        /// Makes control the only active one. Passing null leaves none active.
         /// </summary>
-        public static void SetAsActive(CtrlBase x)
+        public static void SetAsActive(CtrlBase control)
         {
-            Active = x;
+            Active = control;
             foreach (CtrlBase c in controls)
             {
-                c.Active = c == x;
+                c.Active = c == control;
             }
         }
     }
