@@ -10,7 +10,7 @@ using Xunit;
 namespace BadgeMaker.Tests
 {
     /// <summary>
-    /// Runs the jobs through Form1 as the program builds it. One class, so that the tests, which
+    /// Uses BadgeMaker through Form1 as the program builds it. One class, so that the tests, which
     /// share ControlMgr and ControlMoverOrResizer, run one at a time.
     /// </summary>
     public class BadgeMakerTests
